@@ -1,0 +1,80 @@
+using System;
+
+using System.ComponentModel;
+using System.Windows.Forms;
+using LocationAwareSystem;
+
+using Rss;
+
+namespace WeatherUpdater
+{
+	/// <summary>
+	/// Summary description for WeatherParser.
+	/// </summary>
+	public class WeatherParser
+	{
+		private const string weatherurl = "http://www.rssweather.com/rss.php?config=&forecast=zandh&place=calgary&state=ab&zipcode=&country=ca&county=&zone=fpcn15.cwwg--:fpcn53.cwwg--&alt=rss20a";  
+		
+		public ContentObject GetContent()
+		{
+			int max1, max2;
+
+			RssFeed rssFeed = RssFeed.Read(weatherurl);
+
+			RssChannel rssChannel = rssFeed.Channels[0];
+			
+			RssItem today = rssChannel.Items[0];
+			max1 = Int32.Parse(today.Description.Substring(0,today.Description.IndexOf('C')));
+
+			RssItem tomorrow = rssChannel.Items[3];
+			string cat = tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7));
+
+			try
+			{
+				if(cat.Contains("minus"))
+				{
+					Console.WriteLine("-" + cat.Substring(cat.IndexOf("minus",0) + 6,2));
+					max2 = Int32.Parse("-" + cat.Substring(cat.IndexOf("minus",0) + 6,2));
+				}
+				else
+					max2 = Int32.Parse(tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7)));
+			}
+			catch(Exception)
+			{
+				tomorrow = rssChannel.Items[2];
+				cat = tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7));
+				if(cat.Contains("minus"))
+				{
+					Console.WriteLine("-" + cat.Substring(cat.IndexOf("minus",0) + 6,cat.Length-(cat.IndexOf("minus",0) + 6)));
+					max2 = Int32.Parse("-" + cat.Substring(cat.IndexOf("minus",0) + 6,1));
+				}
+				else
+					max2 = Int32.Parse(tomorrow.Description.Substring( tomorrow.Description.IndexOf("Low",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7)));
+			}
+
+			string day = tomorrow.Description.Substring(0,tomorrow.Description.IndexOf('.'));
+
+			ContentObject co = new ContentObject();
+
+			co.binaryData = max1 > 0? true:false;
+			co.onDemandBinaryData = max2 > 0? true:false;
+			co.continuousMax = 40;
+			co.continuousMin = -40;
+			co.onDemandContinuousMax = 40;
+			co.onDemandContinuousMin = -40;
+			      
+			co.continuousValue = max1;
+			co.onDemandContinuousValue = max2;
+			co.dataType = "Weather";
+			co.textData = rssChannel.Items[0].Description;
+			co.onDemandTextData = "Tomorrow: " + day + " H " + max2;
+			co.multimediaData = "<h1>Today's Weather</h1>" + co.textData;
+			co.onDemandMultimediaData = "<h1>Tomorrow's Weather</h1>" + tomorrow.Description;
+			co.containsLightBulbMetaData = true;
+			co.lightBulbMetaData = "FLASHRATE";
+			co.lightBulbMetaDataValue = (int) ((((float)(co.continuousValue + 40)/(80.0)) * 30.0));
+			co.onDemandLightBulbMetaDataValue = (int) ((((float)(co.onDemandContinuousValue + 40)/(80.0)) * 30.0));
+			return co;
+		}
+	}
+}
