@@ -49,7 +49,7 @@ namespace WeatherUpdater
 					max2 = Int32.Parse("-" + cat.Substring(cat.IndexOf("minus",0) + 6,1));
 				}
 				else
-					max2 = Int32.Parse(tomorrow.Description.Substring( tomorrow.Description.IndexOf("Low",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7)));
+					max2 = Int32.Parse(tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7)));
 			}
 
 			string day = tomorrow.Description.Substring(0,tomorrow.Description.IndexOf('.'));

@@ -195,7 +195,7 @@ namespace DeviceDisplayData
                                 int startPoint = 0;
 
 
-                                for (i = 0; i < 8; i = i + 2)
+                                for (i = 1; i < 8; i = i + 2)
                                 {
 
                                     Console.WriteLine(i);
@@ -373,7 +373,7 @@ namespace DeviceDisplayData
                                 int startPoint = 0;
 
 
-                                for (i = 0; i < 8; i = i + 2)
+                                for (i = 1; i < 8; i = i + 2)
                                 {
 
                                     Console.WriteLine(i);

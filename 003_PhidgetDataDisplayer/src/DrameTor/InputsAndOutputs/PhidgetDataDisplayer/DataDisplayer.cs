@@ -302,7 +302,7 @@ namespace DisplayData
             // configure the sharedDictionary
 
             
-            SD.Url = "tcp://203.0.113.18:LocationServer";
+            SD.Url = System.Configuration.ConfigurationManager.AppSettings["LocationServerUrl"];
             SD.Opened += new EventHandler(SD_Opened);
             SD.Closed += new EventHandler(SD_Closed);
             SD.Open();
@@ -509,7 +509,7 @@ namespace DisplayData
                                 int odd = (int)System.Math.Ceiling((double)(-content.onDemandContinuousValue * mul));
                                 int even = 0;
 
-                                for (int i = 0; i < 8; i += 2) // turn off evens
+                                for (int i = 1; i < 8; i += 2) // turn off odds
                                 {
                                     Console.WriteLine(i);
                                     interfaceKit1.Outputs[i].State = false;
@@ -668,7 +668,7 @@ namespace DisplayData
                                 int odd = (int)System.Math.Ceiling((double)(-content.continuousValue * mul));
                                 int even = 0;
 
-                                for (int i = 0; i < 8; i += 2) // turn off evens
+                                for (int i = 1; i < 8; i += 2) // turn off odds
                                 {
                                     Console.WriteLine(i);
                                     interfaceKit1.Outputs[i].State = false;

@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using DeviceDisplayData;
+using LocationAwareSystem;
+using Xunit;
+using static Tests.Chain;
+
+namespace Tests
+{
+    public class DeviceDisplayDataTests
+    {
+        [Fact]
+        public void DeviceTagAndDataTagShowTheStreamOnThatDevice()
+        {
+            Store["/devices/d1"] = "Text Viewer";
+            Store["/devices/d2"] = "Picture Frame";
+            Store["/data/s1"] = "w1";
+            Store["/streams/w1"] = Weather(20, -30);
+            TextWriter console = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(printed);
+            try
+            {
+                using (Form1 display = new Form1())
+                {
+                    Play("tag d1");
+                    Assert.Equal("00000000||0|", Shown(display));
+                    Play("tag s1");
+                    Play("tag d1");
+                    AssertShows("00000000|Sunny|0|", display);
+                    Play("tag d2");
+                    AssertShows("00000000|Sunny|0|Today/Sunny & warm", display);
+                    Play("tag x1");
+                    Assert.Contains("WHY???", printed.ToString());
+                }
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+        }
+
+        [Fact]
+        public void InputFlipsTheClockScrollsAndFlashesAndDetachPausesIt()
+        {
+            ContentObject content = Weather(20, -30);
+            content.textData = "Chinook today: a warm west wind, highs near twenty.";
+            content.containsTextScreenMetaData = true;
+            content.textScreenMetaData = content.onDemandTextScreenMetaData = "SCROLL";
+            content.containsLightBulbMetaData = true;
+            content.lightBulbMetaData = "FLASHRATE";
+            content.onDemandLightBulbMetaDataValue = 50;
+            Store["/devices/d3"] = "Light Bulb";
+            Store["/devices/d4"] = "Text Viewer";
+            Store["/data/s3"] = "w3";
+            Store["/streams/w3"] = content;
+            using (Form1 display = new Form1())
+            {
+                Play("tag s3");
+                Play("tag d4");
+                AssertShows("00000000|" + content.textData.Substring(2) + content.textData.Substring(0, 2) + "|0|", display);
+                Play("input 0 1");
+                AssertShows("00000000|Snow|0|", display);
+                Play("tag d3");
+                AssertShows("00000000|Snow|0|", display);
+                AssertShows("11100000|Snow|0|", display);
+                Play("detach");
+                string paused = Shown(display);
+                Pump(() => false, 1000);
+                Assert.Equal(paused, Shown(display));
+            }
+        }
+    }
+}
