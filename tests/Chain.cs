@@ -98,6 +98,21 @@ namespace Tests
             return tag;
         }
 
+        public const string Scrolled = "inook today: a warm west wind, highs near twenty.Ch";
+
+        /// <summary>Weather whose long text has SCROLL metadata and whose lamp has a FLASHRATE.</summary>
+        public static ContentObject Clocked(int flashRate)
+        {
+            ContentObject content = Weather(20, -30);
+            content.textData = "Chinook today: a warm west wind, highs near twenty.";
+            content.containsTextScreenMetaData = true;
+            content.textScreenMetaData = content.onDemandTextScreenMetaData = "SCROLL";
+            content.containsLightBulbMetaData = true;
+            content.lightBulbMetaData = "FLASHRATE";
+            content.onDemandLightBulbMetaDataValue = flashRate;
+            return content;
+        }
+
         public static ContentObject Weather(int today, int tomorrow)
         {
             ContentObject content = new ContentObject();

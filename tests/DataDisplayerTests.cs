@@ -70,18 +70,12 @@ namespace Tests
         [Fact]
         public void ClockScrollsLongTextAndFlashesTheLamp()
         {
-            ContentObject content = Weather(20, -30);
-            content.textData = "Chinook today: a warm west wind, highs near twenty.";
-            content.containsTextScreenMetaData = true;
-            content.textScreenMetaData = content.onDemandTextScreenMetaData = "SCROLL";
-            content.containsLightBulbMetaData = true;
-            content.lightBulbMetaData = "FLASHRATE";
-            content.onDemandLightBulbMetaDataValue = 25;
+            ContentObject content = Clocked(25);
             string tag = Locate(content);
             using (DataDisplayer display = Displayer("Text Viewer"))
             {
                 Play("tag " + tag);
-                AssertShows("00000000|" + content.textData.Substring(2) + content.textData.Substring(0, 2) + "|0|", display);
+                AssertShows("00000000|" + Scrolled + "|0|", display);
             }
             using (DataDisplayer display = Displayer("Light Bulb"))
             {

@@ -14,6 +14,7 @@ namespace Tests
         {
             Store["/devices/d1"] = "Text Viewer";
             Store["/devices/d2"] = "Picture Frame";
+            Store["/devices/d5"] = "Flower Box";
             Store["/data/s1"] = "w1";
             Store["/streams/w1"] = Weather(20, -30);
             TextWriter console = Console.Out;
@@ -30,6 +31,10 @@ namespace Tests
                     AssertShows("00000000|Sunny|0|", display);
                     Play("tag d2");
                     AssertShows("00000000|Sunny|0|Today/Sunny & warm", display);
+                    Play("tag d5");
+                    AssertShows("01010000|Sunny|0|Today/Sunny & warm", display);
+                    Play("input 0 1");
+                    AssertShows("10101000|Sunny|0|Today/Sunny & warm", display);
                     Play("tag x1");
                     Assert.Contains("WHY???", printed.ToString());
                 }
@@ -43,13 +48,7 @@ namespace Tests
         [Fact]
         public void InputFlipsTheClockScrollsAndFlashesAndDetachPausesIt()
         {
-            ContentObject content = Weather(20, -30);
-            content.textData = "Chinook today: a warm west wind, highs near twenty.";
-            content.containsTextScreenMetaData = true;
-            content.textScreenMetaData = content.onDemandTextScreenMetaData = "SCROLL";
-            content.containsLightBulbMetaData = true;
-            content.lightBulbMetaData = "FLASHRATE";
-            content.onDemandLightBulbMetaDataValue = 50;
+            ContentObject content = Clocked(50);
             Store["/devices/d3"] = "Light Bulb";
             Store["/devices/d4"] = "Text Viewer";
             Store["/data/s3"] = "w3";
@@ -58,7 +57,7 @@ namespace Tests
             {
                 Play("tag s3");
                 Play("tag d4");
-                AssertShows("00000000|" + content.textData.Substring(2) + content.textData.Substring(0, 2) + "|0|", display);
+                AssertShows("00000000|" + Scrolled + "|0|", display);
                 Play("input 0 1");
                 AssertShows("00000000|Snow|0|", display);
                 Play("tag d3");
