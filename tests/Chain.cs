@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using GroupLab.Networking;
 using GroupLab.SharedPhidgets;
@@ -20,6 +21,7 @@ namespace Tests
     {
         public static readonly string Feeds = Path.Combine(Path.GetTempPath(), "feeds-" + Guid.NewGuid());
         public static readonly SharedDictionary Store;
+        private static Exception thrown;
 
         static Chain()
         {
@@ -34,6 +36,7 @@ namespace Tests
             Store = new SharedDictionary(null);
             Store.Url = "tcp://localhost:DeviceServer";
             Store.Open();
+            Application.ThreadException += (sender, e) => thrown = e.Exception;
         }
 
         public static void ShippedFeed(string host)
@@ -46,12 +49,14 @@ namespace Tests
             File.WriteAllText(Path.Combine(Feeds, host + ".xml"), "<rss version=\"2.0\"><channel>" + items + "</channel></rss>");
         }
 
+        /// <summary>Runs the message loop until done; what a handler threw in it is thrown here.</summary>
         public static bool Pump(Func<bool> done, int milliseconds = 5000)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < milliseconds)
             {
                 Application.DoEvents();
+                if (thrown != null) ExceptionDispatchInfo.Capture(System.Threading.Interlocked.Exchange(ref thrown, null)).Throw();
                 System.Threading.Thread.Sleep(10);
             }
             return done();
@@ -88,13 +93,13 @@ namespace Tests
 
         private static int located;
 
-        /// <summary>Seeds a tag's location and its stream with the content; returns the tag.</summary>
+        /// <summary>Seeds a tag's location and its stream with the content, where there is one; returns the tag.</summary>
         public static string Locate(ContentObject content)
         {
             string tag = "t" + ++located;
             Store["/RFIDS/" + tag] = "place" + tag;
             Store["/locations/place" + tag] = "/streams/" + tag;
-            Store["/streams/" + tag] = content;
+            if (content != null) Store["/streams/" + tag] = content;
             return tag;
         }
 
@@ -109,7 +114,15 @@ namespace Tests
             content.textScreenMetaData = content.onDemandTextScreenMetaData = "SCROLL";
             content.containsLightBulbMetaData = true;
             content.lightBulbMetaData = "FLASHRATE";
-            content.onDemandLightBulbMetaDataValue = flashRate;
+            content.lightBulbMetaDataValue = flashRate;
+            return content;
+        }
+
+        /// <summary>Weather on a scale of -40 to 20: the range is wider below zero.</summary>
+        public static ContentObject Narrow(int today, int tomorrow)
+        {
+            ContentObject content = Weather(today, tomorrow);
+            content.continuousMax = content.onDemandContinuousMax = 20;
             return content;
         }
 

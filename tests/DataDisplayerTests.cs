@@ -21,17 +21,19 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("Flower Box", "01010000||0|")]
-        [InlineData("Text Viewer", "00000000|Sunny|0|")]
-        [InlineData("Servo Flower", "00000000||40|")]
-        [InlineData("Light Bulb", "11100000||0|")]
-        [InlineData("Picture Frame", "00000000||0|Today/Sunny & warm")]
-        public void ShowsALocationsStreamOnTheChosenDevice(string device, string shown)
+        [InlineData("Flower Box", "01010000||0|", "10101000||0|")]
+        [InlineData("Text Viewer", "00000000|Sunny|0|", "00000000|Snow|0|")]
+        [InlineData("Servo Flower", "00000000||135|", "00000000||22.5|")]
+        [InlineData("Light Bulb", "11100000||0|", "00000000||0|")]
+        [InlineData("Picture Frame", "00000000||0|Today/Sunny & warm", "00000000||0|Tomorrow/Snow")]
+        public void ShowsALocationsStreamOnTheChosenDevice(string device, string shown, string onDemand)
         {
             using (DataDisplayer display = Displayer(device))
             {
                 Play("tag " + Locate(Weather(20, -30)));
                 AssertShows(shown, display);
+                Play("input 0 1");
+                AssertShows(onDemand, display);
             }
         }
 
@@ -43,13 +45,25 @@ namespace Tests
                 ContentObject content = Weather(3, 0);
                 content.continuousMin = 0;
                 content.continuousMax = 8;
-                string tag = Locate(content);
+                string tag = Locate(null);
+                Play("tag nowhere");
                 Play("tag " + tag);
+                Store["/streams/" + tag] = content;
                 AssertShows("11100000||0|", display);
                 Store["/streams/" + tag] = Weather(20, 0);
                 AssertShows("01010000||0|", display);
+                Store["/streams/" + tag] = Weather(0, 0);
+                AssertShows("00000000||0|", display);
                 Store["/streams/" + tag] = Weather(-30, 0);
                 AssertShows("10101000||0|", display);
+                Store["/streams/" + tag] = Narrow(-20, 20);
+                AssertShows("10100000||0|", display);
+                Play("input 0 1");
+                AssertShows("01010101||0|", display);
+                Store["/streams/" + tag] = Narrow(-20, 0);
+                AssertShows("00000000||0|", display);
+                Store["/streams/" + tag] = Narrow(-20, -20);
+                AssertShows("10100000||0|", display);
             }
         }
 
@@ -106,6 +120,8 @@ namespace Tests
             using (DataDisplayer display = Displayer("Text Viewer"))
             {
                 string tag = Locate(Weather(20, -30));
+                Field<TextBox>(display, "textBox2").Text = "seventy";
+                Field<Button>(display, "button1").PerformClick();
                 Field<TextBox>(display, "textBox2").Text = "77";
                 Field<Button>(display, "button1").PerformClick();
                 Play("tag " + tag + " 78");
@@ -126,6 +142,11 @@ namespace Tests
                 Assert.Equal("01010000||0|", Shown(display));
                 Play("input 0 1 55");
                 AssertShows("10101000||0|", display);
+            }
+            using (DataDisplayer display = Displayer("Flower Box", "fifty-five"))
+            {
+                Play("tag " + Locate(Weather(20, -30)));
+                AssertShows("01010000||0|", display);
             }
         }
     }

@@ -46,6 +46,40 @@ namespace Tests
         }
 
         [Fact]
+        public void FlowerBoxAndServoShowBothSidesOfARangeWiderBelowZero()
+        {
+            Store["/devices/d6"] = "Flower Box";
+            Store["/devices/d7"] = "Servo Flower";
+            Store["/data/s6"] = "w6";
+            using (Form1 display = new Form1())
+            {
+                Action<string, ContentObject> retag = (device, content) =>
+                {
+                    Store["/streams/w6"] = content;
+                    Play("tag s6");
+                    Play("tag " + device);
+                };
+                retag("d6", Narrow(20, 0));
+                AssertShows("01010101||0|", display);
+                Play("input 0 1");
+                AssertShows("00000000||0|", display);
+                Play("input 0 1");
+                AssertShows("01010101||0|", display);
+                retag("d6", Narrow(0, -20));
+                AssertShows("00000000||0|", display);
+                Play("input 0 1");
+                AssertShows("10100000||0|", display);
+                retag("d6", Narrow(-20, 0));
+                AssertShows("10100000||0|", display);
+                retag("d7", Narrow(-20, 20));
+                AssertShows("10100000||60|", display);
+                Play("input 0 1");
+                Play("input 0 1");
+                AssertShows("10100000||180|", display);
+            }
+        }
+
+        [Fact]
         public void InputFlipsTheClockScrollsAndFlashesAndDetachPausesIt()
         {
             ContentObject content = Clocked(50);

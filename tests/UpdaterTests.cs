@@ -48,9 +48,22 @@ namespace Tests
             Assert.Equal(new object[] { "FLASHRATE", 19, 10 }, new object[] { content.lightBulbMetaData, content.lightBulbMetaDataValue, content.onDemandLightBulbMetaDataValue });
         }
 
+        [Fact]
+        public void WeatherKeepsTheLastStreamWhenTheFeedCannotBeRead()
+        {
+            File.Delete(Path.Combine(Feeds, "www.rssweather.com.xml"));
+            Store["/streams/weather"] = "stale";
+            using (Form1 updater = new Form1())
+            {
+                Pump(() => false, 300);
+                updater.CheckWeather();
+            }
+            Assert.Equal("stale", Store["/streams/weather"]);
+        }
+
         [Theory]
         [InlineData("Saturday. Sunny. High 15C.", 15)]
-        [InlineData("Saturday. Snow. High minus 7C.", -7)]
+        [InlineData("Saturday. Snow. High minus 17C.", -17)]
         public void WeatherFallsBackToItemTwoWhenItemThreeHasNoHigh(string itemTwo, int high)
         {
             Feed("www.rssweather.com", "<item><description>3C.</description></item><item><description>Tonight.</description></item>"

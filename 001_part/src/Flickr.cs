@@ -98,6 +98,7 @@ namespace FlickrStream
 			this.subscription1.BeginInit();
 			this.subscription1.Dictionary = this.SD;
 			this.subscription1.Pattern = "/*";
+			this.subscription1.EndInit();
 
 			CheckForPhotos();
 		}

@@ -115,9 +115,14 @@ namespace GroupLab.Networking
                     subscription.OnNotified();
         }
 
+        /// <summary>Runs the callback on the owner's thread; what it throws goes to Application.ThreadException, as on .NET.</summary>
         private void Raise(SendOrPostCallback callback)
         {
-            context.Post(callback, null);
+            context.Post(delegate (object state)
+            {
+                try { callback(state); }
+                catch (Exception e) { Application.OnThreadException(e); }
+            }, null);
         }
 
         protected override void Dispose(bool disposing)

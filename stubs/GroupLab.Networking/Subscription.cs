@@ -13,11 +13,12 @@ namespace GroupLab.Networking
 
     /// <summary>
     /// Raises Notified when a key that matches Pattern is set in Dictionary, by any client.
-    /// It listens as soon as both are set; a new Pattern replaces the old.
+    /// It listens once both are set, outside BeginInit/EndInit; a new Pattern replaces the old.
     /// </summary>
     public class Subscription : Component, ISupportInitialize
     {
         private SharedDictionary dictionary;
+        private bool initializing;
 
         public Subscription(IContainer container)
         {
@@ -41,15 +42,17 @@ namespace GroupLab.Networking
 
         public void BeginInit()
         {
+            initializing = true;
         }
 
         public void EndInit()
         {
+            initializing = false;
         }
 
         internal bool Matches(string key)
         {
-            return Pattern != null && Regex.IsMatch(key, "^" + Regex.Escape(Pattern).Replace(@"\*", ".*") + "$");
+            return !initializing && Pattern != null && Regex.IsMatch(key, "^" + Regex.Escape(Pattern).Replace(@"\*", ".*") + "$");
         }
 
         internal void OnNotified()

@@ -38,7 +38,10 @@ namespace GroupLab.SharedPhidgets
 
         public List<int> FilterSerialNumbers { get; } = new List<int>();
 
-        /// <summary>One line of device input; each device raises its event on the thread that created it.</summary>
+        /// <summary>
+        /// One line of device input; each device raises its event on the thread that created it,
+        /// and what a handler throws goes to Application.ThreadException, as on .NET.
+        /// </summary>
         public static void Input(string line)
         {
             string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -51,7 +54,11 @@ namespace GroupLab.SharedPhidgets
                 {
                     if (phidget.FilterSerialNumbers.Count > 0 && !phidget.FilterSerialNumbers.Exists(n => n.ToString() == serial)) continue;
                     Phidget device = phidget;
-                    device.context.Post(delegate { device.OnInput(words); }, null);
+                    device.context.Post(delegate
+                    {
+                        try { device.OnInput(words); }
+                        catch (Exception e) { Application.OnThreadException(e); }
+                    }, null);
                 }
             }
         }

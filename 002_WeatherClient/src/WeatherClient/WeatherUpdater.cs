@@ -42,6 +42,7 @@ namespace WeatherUpdater
 			subscription1.BeginInit();
 			subscription1.Dictionary = this.SD;
 			subscription1.Pattern = "/*";
+			subscription1.EndInit();
 			this.CheckWeather();
 		}
 
@@ -129,7 +130,14 @@ namespace WeatherUpdater
 		public void CheckWeather()
 		{
 			wp = new WeatherParser();
-			this.SD["/streams/weather"] = wp.GetContent();
+			try
+			{
+				this.SD["/streams/weather"] = wp.GetContent();
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine(e.Message);
+			}
 		}
 
 		private void label1_Click(object sender, System.EventArgs e)

@@ -46,7 +46,7 @@ namespace WeatherUpdater
 				if(cat.Contains("minus"))
 				{
 					Console.WriteLine("-" + cat.Substring(cat.IndexOf("minus",0) + 6,cat.Length-(cat.IndexOf("minus",0) + 6)));
-					max2 = Int32.Parse("-" + cat.Substring(cat.IndexOf("minus",0) + 6,1));
+					max2 = Int32.Parse("-" + cat.Substring(cat.IndexOf("minus",0) + 6,cat.Length-(cat.IndexOf("minus",0) + 6)));
 				}
 				else
 					max2 = Int32.Parse(tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7)));

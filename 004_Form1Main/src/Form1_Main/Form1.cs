@@ -93,6 +93,7 @@ namespace DeviceDisplayData
 			subscription1.BeginInit();
 			subscription1.Dictionary = SD;
 			subscription1.Pattern = "/*";
+			subscription1.EndInit();
 		}
 
 		private void SD_Closed(object sender, EventArgs args)
@@ -142,8 +143,8 @@ namespace DeviceDisplayData
                         else
                         {
                             int range = (int) (content.onDemandContinuousMax - content.onDemandContinuousMin);
-                            int conversion = (int) (180.0 / (float) range);
-                            servo1.Motors[0].Position = (float) (content.onDemandContinuousValue * conversion);
+                            float conversion = (float) (180.0 / (float) range);
+                            servo1.Motors[0].Position = (float) ((content.onDemandContinuousValue - content.onDemandContinuousMin) * conversion);
                         }                        
                         break;
                     }
@@ -190,7 +191,7 @@ namespace DeviceDisplayData
                             {
 
                                 // 0 < range <= 4. Convert it into a range of 0<=8
-                                float conversion = (float)(4.0 / (float) content.onDemandContinuousMax);
+                                float conversion = (float)(4.0 / (float) -content.onDemandContinuousMin);
                                 int outputRange = (int)Math.Ceiling(-content.onDemandContinuousValue * conversion);
                                 int startPoint = 0;
 
@@ -221,7 +222,7 @@ namespace DeviceDisplayData
                             {
                                 float conversion = (float)(4.0 / (float) content.onDemandContinuousMax);
                                 int outputRange = (int)Math.Ceiling(content.onDemandContinuousValue * conversion);
-                                int startPoint = 0;
+                                int startPoint = 1;
 
                                 for (i = 0; i < 8; i = i + 2)
                                 {
@@ -313,8 +314,8 @@ namespace DeviceDisplayData
                         else
                         {
                             int range = (int) (content.continuousMax - content.continuousMin);
-                            int conversion = (int) (180.0 / (float) range);
-                            servo1.Motors[0].Position = (float) (content.continuousValue * conversion);
+                            float conversion = (float) (180.0 / (float) range);
+                            servo1.Motors[0].Position = (float) ((content.continuousValue - content.continuousMin) * conversion);
                         }
                         break;
 
@@ -344,7 +345,7 @@ namespace DeviceDisplayData
                         {
                             if (content.lightBulbMetaData == "FLASHRATE")
                             {
-                                clockRate = 10000 / content.onDemandLightBulbMetaDataValue;
+                                clockRate = 10000 / content.lightBulbMetaDataValue;
                                 clockPauseFlag = false;
                             }
                         }
@@ -368,7 +369,7 @@ namespace DeviceDisplayData
                             {
 
                                 // 0 < range <= 4. Convert it into a range of 0<=8
-                                float conversion = (float)(4.0 / (float) content.continuousMax);
+                                float conversion = (float)(4.0 / (float) -content.continuousMin);
                                 int outputRange = (int)Math.Ceiling(-content.continuousValue * conversion);
                                 int startPoint = 0;
 
@@ -399,7 +400,7 @@ namespace DeviceDisplayData
                             {
                                 float conversion = (float)(4.0 / (float) content.continuousMax);
                                 int outputRange = (int) Math.Ceiling(content.continuousValue * conversion);
-                                int startPoint = 0;
+                                int startPoint = 1;
 
                                 for (i = 0; i < 8; i = i + 2)
                                 {
@@ -563,7 +564,7 @@ namespace DeviceDisplayData
                    DisplayData();
                }
             }
-            catch (Exception excep)
+            catch (System.Collections.Generic.KeyNotFoundException excep)
             {
                 try
                 {

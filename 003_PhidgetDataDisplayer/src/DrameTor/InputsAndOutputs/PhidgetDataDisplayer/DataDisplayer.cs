@@ -316,6 +316,7 @@ namespace DisplayData
             subscription1.BeginInit();
             subscription1.Dictionary = SD;
             subscription1.Pattern = "/*";
+            subscription1.EndInit();
             ready = true;
         }
 
@@ -384,15 +385,15 @@ namespace DisplayData
             {
                 ready = true;
                 displaySystemType = FLOWERBOX;
-                if(checkBox2.Checked)
-                    interfaceKit1.FilterSerialNumbers.Add(Int32.Parse(textBox1.Text.Trim()));
+                if(checkBox2.Checked && Int32.TryParse(textBox1.Text.Trim(), out int serial))
+                    interfaceKit1.FilterSerialNumbers.Add(serial);
             }
             else if (item == TEXTVIEWERSTRING)
             {
                 ready = true;
                 displaySystemType = TEXTVIEWER;
-                if (checkBox2.Checked)
-                    textLCD1.FilterSerialNumbers.Add(Int32.Parse(textBox1.Text.Trim()));
+                if (checkBox2.Checked && Int32.TryParse(textBox1.Text.Trim(), out int serial))
+                    textLCD1.FilterSerialNumbers.Add(serial);
             }
             else if (item == PICTUREFRAMESTRING)
             {
@@ -407,15 +408,15 @@ namespace DisplayData
             {
                 ready = true;
                 displaySystemType = LIGHTBULB;
-                if (checkBox2.Checked)
-                    interfaceKit1.FilterSerialNumbers.Add(Int32.Parse(textBox1.Text.Trim()));
+                if (checkBox2.Checked && Int32.TryParse(textBox1.Text.Trim(), out int serial))
+                    interfaceKit1.FilterSerialNumbers.Add(serial);
             }
             else if (item == SERVOFLOWERSTRING)
             {
                 ready = true;
                 displaySystemType = SERVOFLOWER;
-                if (checkBox2.Checked)
-                    interfaceKit1.FilterSerialNumbers.Add(Int32.Parse(textBox1.Text.Trim()));
+                if (checkBox2.Checked && Int32.TryParse(textBox1.Text.Trim(), out int serial))
+                    interfaceKit1.FilterSerialNumbers.Add(serial);
             }
             this.DisplayData();
 
@@ -457,8 +458,8 @@ namespace DisplayData
                     else
                     {
                         int dif = content.onDemandContinuousMax - content.onDemandContinuousMin;
-                        int m = (int)(180 / (float)dif);
-                        servo1.Motors[0].Position = content.onDemandContinuousValue * m;
+                        float m = 180 / (float)dif;
+                        servo1.Motors[0].Position = (content.onDemandContinuousValue - content.onDemandContinuousMin) * m;
 
                     }
                     break;
@@ -505,7 +506,7 @@ namespace DisplayData
                         {
                             if (content.onDemandContinuousValue < 0)
                             {
-                                float mul = (float)(4.0 / (float)content.onDemandContinuousMax);
+                                float mul = (float)(4.0 / (float)-content.onDemandContinuousMin);
                                 int odd = (int)System.Math.Ceiling((double)(-content.onDemandContinuousValue * mul));
                                 int even = 0;
 
@@ -532,7 +533,7 @@ namespace DisplayData
                             {
                                 float mul = (float)(4.0 / (float)content.onDemandContinuousMax);
                                 int odd = (int)System.Math.Ceiling((double)(content.onDemandContinuousValue * mul));
-                                int even = 0;
+                                int even = 1;
 
                                 for (int i = 0; i < 8; i += 2) // turn off evens
                                 {
@@ -611,8 +612,8 @@ namespace DisplayData
                     else
                     {
                         int dif = content.continuousMax - content.continuousMin;
-                        int m = (int)(180 / (float)dif);
-                        servo1.Motors[0].Position = content.continuousValue * m;
+                        float m = 180 / (float)dif;
+                        servo1.Motors[0].Position = (content.continuousValue - content.continuousMin) * m;
 
                     }
                     break;
@@ -641,7 +642,7 @@ namespace DisplayData
                     {
                         if (content.lightBulbMetaData == "FLASHRATE")
                         {
-                            clockRate = 5000 / content.onDemandLightBulbMetaDataValue;
+                            clockRate = 5000 / content.lightBulbMetaDataValue;
                             clockPauseFlag = false;
                         }
                     }
@@ -664,7 +665,7 @@ namespace DisplayData
                         {
                             if (content.continuousValue < 0)
                             {
-                                float mul = (float)(4.0 / (float)content.continuousMax);
+                                float mul = (float)(4.0 / (float)-content.continuousMin);
                                 int odd = (int)System.Math.Ceiling((double)(-content.continuousValue * mul));
                                 int even = 0;
 
@@ -691,7 +692,7 @@ namespace DisplayData
                             {
                                 float mul = (float)(4.0 / (float)content.continuousMax);
                                 int odd = (int)System.Math.Ceiling((double)(content.continuousValue * mul));
-                                int even = 0;
+                                int even = 1;
 
                                 for (int i = 0; i < 8; i += 2) // turn off evens
                                 {
@@ -764,15 +765,31 @@ namespace DisplayData
 
                 tag = e.Tag;
 
-                string loc = SD["/RFIDS/" + e.Tag].ToString();
-                string s = SD["/locations/" + loc].ToString();
+                string loc, s;
+                try
+                {
+                    loc = SD["/RFIDS/" + e.Tag].ToString();
+                    s = SD["/locations/" + loc].ToString();
+                }
+                catch (KeyNotFoundException)
+                {
+                    return;
+                }
 
                 datapath = s;
-                content = (LocationAwareSystem.ContentObject)SD[s];
+                try
+                {
+                    content = (LocationAwareSystem.ContentObject)SD[s];
+                }
+                catch (KeyNotFoundException)
+                {
+                    content = null; // shown once the stream is first written
+                }
 
                 subscription2.BeginInit();
                 subscription2.Dictionary = SD;
                 subscription2.Pattern = datapath;
+                subscription2.EndInit();
                 this.DisplayData();
             }
         }
@@ -820,9 +837,9 @@ namespace DisplayData
 
         private void button1_Click(object sender, EventArgs e)
         {
-            if (textBox2.Text.Length > 0)
+            if (textBox2.Text.Length > 0 && Int32.TryParse(textBox2.Text.Trim(), out int serial))
             {
-                rfid1.FilterSerialNumbers.Add(Int32.Parse(textBox2.Text.Trim()));
+                rfid1.FilterSerialNumbers.Add(serial);
             }
         }
 
