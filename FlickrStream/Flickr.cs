@@ -139,14 +139,14 @@ namespace FlickrStream
 				content.continuousValue = 1;
 				content.onDemandContinuousValue = 1;
 				content.dataType = "Photos";
-				content.textData = "A new photo by " + channel.Items[0].Author.Substring(channel.Items[0].Author.IndexOf('('));
-				content.onDemandTextData = "A new photo by " + channel.Items[1].Author.Substring(channel.Items[1].Author.IndexOf('('));
+				content.textData = "A new photo by " + firstItem.Author.Substring(firstItem.Author.IndexOf('('));
+				content.onDemandTextData = "A new photo by " + secondItem.Author.Substring(secondItem.Author.IndexOf('('));
 				content.multimediaData = "<center><h1>\"" + firstItem.Title + "\"</h1>"
-									   + "<h3>by " + channel.Items[0].Author.Substring(channel.Items[0].Author.IndexOf('(')) + "</h3>"
+									   + "<h3>by " + firstItem.Author.Substring(firstItem.Author.IndexOf('(')) + "</h3>"
 									   + firstDescription
 									   + "</center>";
 				content.onDemandMultimediaData = "<center><h1>\"" + secondItem.Title + "\"</h1>"
-									   + "<h3>by " + channel.Items[1].Author.Substring(channel.Items[1].Author.IndexOf('(')) + "</h3>"
+									   + "<h3>by " + secondItem.Author.Substring(secondItem.Author.IndexOf('(')) + "</h3>"
 									   + secondDescription
 									   + "</center>";
 				

@@ -27,37 +27,37 @@ namespace WeatherUpdater
 			max1 = Int32.Parse(today.Description.Substring(0,today.Description.IndexOf('C')));
 
 			RssItem tomorrow = rssChannel.Items[3];
-			string cat = tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7));
+			string high = tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7));
 
 			try
 			{
-				if(cat.Contains("minus"))
+				if(high.Contains("minus"))
 				{
-					Console.WriteLine("-" + cat.Substring(cat.IndexOf("minus",0) + 6,2));
-					max2 = Int32.Parse("-" + cat.Substring(cat.IndexOf("minus",0) + 6,2));
+					Console.WriteLine("-" + high.Substring(high.IndexOf("minus",0) + 6,2));
+					max2 = Int32.Parse("-" + high.Substring(high.IndexOf("minus",0) + 6,2));
 				}
 				else
-					max2 = Int32.Parse(tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7)));
+					max2 = Int32.Parse(high);
 			}
 			catch(Exception)
 			{
 				tomorrow = rssChannel.Items[2];
-				cat = tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7));
-				if(cat.Contains("minus"))
+				high = tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7));
+				if(high.Contains("minus"))
 				{
-					Console.WriteLine("-" + cat.Substring(cat.IndexOf("minus",0) + 6,cat.Length-(cat.IndexOf("minus",0) + 6)));
-					max2 = Int32.Parse("-" + cat.Substring(cat.IndexOf("minus",0) + 6,cat.Length-(cat.IndexOf("minus",0) + 6)));
+					Console.WriteLine("-" + high.Substring(high.IndexOf("minus",0) + 6,high.Length-(high.IndexOf("minus",0) + 6)));
+					max2 = Int32.Parse("-" + high.Substring(high.IndexOf("minus",0) + 6,high.Length-(high.IndexOf("minus",0) + 6)));
 				}
 				else
-					max2 = Int32.Parse(tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7)));
+					max2 = Int32.Parse(high);
 			}
 
 			string day = tomorrow.Description.Substring(0,tomorrow.Description.IndexOf('.'));
 
 			ContentObject co = new ContentObject();
 
-			co.binaryData = max1 > 0? true:false;
-			co.onDemandBinaryData = max2 > 0? true:false;
+			co.binaryData = max1 > 0;
+			co.onDemandBinaryData = max2 > 0;
 			co.continuousMax = 40;
 			co.continuousMin = -40;
 			co.onDemandContinuousMax = 40;
@@ -66,14 +66,14 @@ namespace WeatherUpdater
 			co.continuousValue = max1;
 			co.onDemandContinuousValue = max2;
 			co.dataType = "Weather";
-			co.textData = rssChannel.Items[0].Description;
+			co.textData = today.Description;
 			co.onDemandTextData = "Tomorrow: " + day + " H " + max2;
 			co.multimediaData = "<h1>Today's Weather</h1>" + co.textData;
 			co.onDemandMultimediaData = "<h1>Tomorrow's Weather</h1>" + tomorrow.Description;
 			co.containsLightBulbMetaData = true;
 			co.lightBulbMetaData = "FLASHRATE";
-			co.lightBulbMetaDataValue = (int) ((((float)(co.continuousValue + 40)/(80.0)) * 30.0));
-			co.onDemandLightBulbMetaDataValue = (int) ((((float)(co.onDemandContinuousValue + 40)/(80.0)) * 30.0));
+			co.lightBulbMetaDataValue = (int) ((co.continuousValue + 40) / 80.0 * 30.0);
+			co.onDemandLightBulbMetaDataValue = (int) ((co.onDemandContinuousValue + 40) / 80.0 * 30.0);
 			return co;
 		}
 	}
