@@ -506,9 +506,9 @@ namespace DisplayData
                         {
                             if (content.onDemandContinuousValue < 0)
                             {
-                                float mul = (float)(4.0 / (float)-content.onDemandContinuousMin);
-                                int odd = (int)System.Math.Ceiling((double)(-content.onDemandContinuousValue * mul));
-                                int even = 0;
+                                float mul = (float)(4.0 / -content.onDemandContinuousMin);
+                                int amountOn = (int)System.Math.Ceiling(-content.onDemandContinuousValue * mul);
+                                int startPoint = 0;
 
                                 for (int i = 1; i < 8; i += 2) // turn off odds
                                 {
@@ -516,14 +516,14 @@ namespace DisplayData
                                     interfaceKit1.Outputs[i].State = false;
                                 }
 
-                                for (int i = 0; i < odd * 2; i += 2) // turn on evens
+                                for (int i = 0; i < amountOn * 2; i += 2) // turn on evens
                                 {
                                     Console.WriteLine(i);
                                     interfaceKit1.Outputs[i].State = true;
-                                    even = i + 2;
+                                    startPoint = i + 2;
                                 }
 
-                                for (int i = even; i < 8; i += 2) // turn off the remaining evens
+                                for (int i = startPoint; i < 8; i += 2) // turn off the remaining evens
                                 {
                                     Console.WriteLine(i);
                                     interfaceKit1.Outputs[i].State = false;
@@ -531,9 +531,9 @@ namespace DisplayData
                             }
                             else
                             {
-                                float mul = (float)(4.0 / (float)content.onDemandContinuousMax);
-                                int odd = (int)System.Math.Ceiling((double)(content.onDemandContinuousValue * mul));
-                                int even = 1;
+                                float mul = (float)(4.0 / content.onDemandContinuousMax);
+                                int amountOn = (int)System.Math.Ceiling(content.onDemandContinuousValue * mul);
+                                int startPoint = 1;
 
                                 for (int i = 0; i < 8; i += 2) // turn off evens
                                 {
@@ -541,14 +541,14 @@ namespace DisplayData
                                     interfaceKit1.Outputs[i].State = false;
                                 }
 
-                                for (int i = 1; i < odd * 2; i += 2) // turn on odds
+                                for (int i = 1; i < amountOn * 2; i += 2) // turn on odds
                                 {
                                     Console.WriteLine(i);
                                     interfaceKit1.Outputs[i].State = true;
-                                    even = i + 2;
+                                    startPoint = i + 2;
                                 }
 
-                                for (int i = even; i < 8; i += 2) // turn off odds
+                                for (int i = startPoint; i < 8; i += 2) // turn off odds
                                 {
                                     Console.WriteLine(i);
                                     interfaceKit1.Outputs[i].State = false;
@@ -559,8 +559,8 @@ namespace DisplayData
                         else
                         {
                             int dif = content.onDemandContinuousMax - content.onDemandContinuousMin;
-                            float mul = (float)(8.0 / (float)dif);
-                            int amountOn = (int)System.Math.Ceiling((double)((content.onDemandContinuousValue - content.onDemandContinuousMin) * mul));
+                            float mul = (float)(8.0 / dif);
+                            int amountOn = (int)System.Math.Ceiling((content.onDemandContinuousValue - content.onDemandContinuousMin) * mul);
                             int j = 0;
 
                             for (int i = 0; i < amountOn; i++)
@@ -665,9 +665,9 @@ namespace DisplayData
                         {
                             if (content.continuousValue < 0)
                             {
-                                float mul = (float)(4.0 / (float)-content.continuousMin);
-                                int odd = (int)System.Math.Ceiling((double)(-content.continuousValue * mul));
-                                int even = 0;
+                                float mul = (float)(4.0 / -content.continuousMin);
+                                int amountOn = (int)System.Math.Ceiling(-content.continuousValue * mul);
+                                int startPoint = 0;
 
                                 for (int i = 1; i < 8; i += 2) // turn off odds
                                 {
@@ -675,14 +675,14 @@ namespace DisplayData
                                     interfaceKit1.Outputs[i].State = false;
                                 }
 
-                                for (int i = 0; i < odd * 2; i += 2) // turn on evens
+                                for (int i = 0; i < amountOn * 2; i += 2) // turn on evens
                                 {
                                     Console.WriteLine(i);
                                     interfaceKit1.Outputs[i].State = true;
-                                    even = i + 2;
+                                    startPoint = i + 2;
                                 }
 
-                                for (int i = even; i < 8; i += 2) // turn off the remaining evens
+                                for (int i = startPoint; i < 8; i += 2) // turn off the remaining evens
                                 {
                                     Console.WriteLine(i);
                                     interfaceKit1.Outputs[i].State = false;
@@ -690,9 +690,9 @@ namespace DisplayData
                             }
                             else
                             {
-                                float mul = (float)(4.0 / (float)content.continuousMax);
-                                int odd = (int)System.Math.Ceiling((double)(content.continuousValue * mul));
-                                int even = 1;
+                                float mul = (float)(4.0 / content.continuousMax);
+                                int amountOn = (int)System.Math.Ceiling(content.continuousValue * mul);
+                                int startPoint = 1;
 
                                 for (int i = 0; i < 8; i += 2) // turn off evens
                                 {
@@ -700,14 +700,14 @@ namespace DisplayData
                                     interfaceKit1.Outputs[i].State = false;
                                 }
 
-                                for (int i = 1; i < odd * 2; i += 2) // turn on odds
+                                for (int i = 1; i < amountOn * 2; i += 2) // turn on odds
                                 {
                                     Console.WriteLine(i);
                                     interfaceKit1.Outputs[i].State = true;
-                                    even = i + 2;
+                                    startPoint = i + 2;
                                 }
 
-                                for (int i = even; i < 8; i += 2) // turn off odds
+                                for (int i = startPoint; i < 8; i += 2) // turn off odds
                                 {
                                     Console.WriteLine(i);
                                     interfaceKit1.Outputs[i].State = false;
@@ -718,8 +718,8 @@ namespace DisplayData
                         else
                         {
                             int dif = content.continuousMax - content.continuousMin;
-                            float mul = (float)(8.0 / (float)dif);
-                            int amountOn = (int)System.Math.Ceiling((double)((content.continuousValue - content.continuousMin) * mul));
+                            float mul = (float)(8.0 / dif);
+                            int amountOn = (int)System.Math.Ceiling((content.continuousValue - content.continuousMin) * mul);
                             int j = 0;
 
                             for (int i = 0; i < amountOn; i++)
@@ -765,21 +765,20 @@ namespace DisplayData
 
                 tag = e.Tag;
 
-                string loc, s;
+                string loc;
                 try
                 {
                     loc = SD["/RFIDS/" + e.Tag].ToString();
-                    s = SD["/locations/" + loc].ToString();
+                    datapath = SD["/locations/" + loc].ToString();
                 }
                 catch (KeyNotFoundException)
                 {
                     return;
                 }
 
-                datapath = s;
                 try
                 {
-                    content = (LocationAwareSystem.ContentObject)SD[s];
+                    content = (LocationAwareSystem.ContentObject)SD[datapath];
                 }
                 catch (KeyNotFoundException)
                 {
