@@ -142,9 +142,9 @@ namespace DeviceDisplayData
                         }
                         else
                         {
-                            int range = (int) (content.onDemandContinuousMax - content.onDemandContinuousMin);
-                            float conversion = (float) (180.0 / (float) range);
-                            servo1.Motors[0].Position = (float) ((content.onDemandContinuousValue - content.onDemandContinuousMin) * conversion);
+                            int range = content.onDemandContinuousMax - content.onDemandContinuousMin;
+                            float conversion = (float)(180.0 / range);
+                            servo1.Motors[0].Position = (content.onDemandContinuousValue - content.onDemandContinuousMin) * conversion;
                         }                        
                         break;
                     }
@@ -191,7 +191,7 @@ namespace DeviceDisplayData
                             {
 
                                 // 0 < range <= 4. Convert it into a range of 0<=8
-                                float conversion = (float)(4.0 / (float) -content.onDemandContinuousMin);
+                                float conversion = (float)(4.0 / -content.onDemandContinuousMin);
                                 int outputRange = (int)Math.Ceiling(-content.onDemandContinuousValue * conversion);
                                 int startPoint = 0;
 
@@ -220,7 +220,7 @@ namespace DeviceDisplayData
                             }
                             else
                             {
-                                float conversion = (float)(4.0 / (float) content.onDemandContinuousMax);
+                                float conversion = (float)(4.0 / content.onDemandContinuousMax);
                                 int outputRange = (int)Math.Ceiling(content.onDemandContinuousValue * conversion);
                                 int startPoint = 1;
 
@@ -252,8 +252,8 @@ namespace DeviceDisplayData
                         else
                         {
 
-                            int range = (int) (content.onDemandContinuousMax - content.onDemandContinuousMin);
-                            float conversion = (float)(8.0 / (float) range);
+                            int range = content.onDemandContinuousMax - content.onDemandContinuousMin;
+                            float conversion = (float)(8.0 / range);
 
                             int outputRange = (int)Math.Ceiling((content.onDemandContinuousValue - content.onDemandContinuousMin) * conversion);
 
@@ -313,9 +313,9 @@ namespace DeviceDisplayData
 
                         else
                         {
-                            int range = (int) (content.continuousMax - content.continuousMin);
-                            float conversion = (float) (180.0 / (float) range);
-                            servo1.Motors[0].Position = (float) ((content.continuousValue - content.continuousMin) * conversion);
+                            int range = content.continuousMax - content.continuousMin;
+                            float conversion = (float)(180.0 / range);
+                            servo1.Motors[0].Position = (content.continuousValue - content.continuousMin) * conversion;
                         }
                         break;
 
@@ -369,7 +369,7 @@ namespace DeviceDisplayData
                             {
 
                                 // 0 < range <= 4. Convert it into a range of 0<=8
-                                float conversion = (float)(4.0 / (float) -content.continuousMin);
+                                float conversion = (float)(4.0 / -content.continuousMin);
                                 int outputRange = (int)Math.Ceiling(-content.continuousValue * conversion);
                                 int startPoint = 0;
 
@@ -398,7 +398,7 @@ namespace DeviceDisplayData
                             }
                             else
                             {
-                                float conversion = (float)(4.0 / (float) content.continuousMax);
+                                float conversion = (float)(4.0 / content.continuousMax);
                                 int outputRange = (int) Math.Ceiling(content.continuousValue * conversion);
                                 int startPoint = 1;
 
@@ -430,8 +430,8 @@ namespace DeviceDisplayData
                         else
                         {
 
-                            int range = (int)(content.continuousMax - content.continuousMin);
-                            float conversion = (float)(8.0 / (float) range);
+                            int range = content.continuousMax - content.continuousMin;
+                            float conversion = (float)(8.0 / range);
                             int outputRange = (int) Math.Ceiling((content.continuousValue - content.continuousMin) * conversion);
 
                             int startPoint = 0;
@@ -476,18 +476,18 @@ namespace DeviceDisplayData
                 {
                     if (displaySystemType == TEXTVIEWER && (content.textScreenMetaData.Contains("SCROLL") || content.onDemandTextScreenMetaData.Contains("SCROLL")))
                     {
-                        string temp = flip ? content.onDemandTextData : content.textData;
-                        if (temp.Length < 41)
+                        string scrollMsg = flip ? content.onDemandTextData : content.textData;
+                        if (scrollMsg.Length < 41)
                         {
                             return;
                         }
 
-                        if (scrollAmount >= temp.Length)
+                        if (scrollAmount >= scrollMsg.Length)
                         {
                             scrollAmount = 0;
                         }
 
-                        textLCD1.Display = temp.Substring(scrollAmount) + temp.Substring(0, scrollAmount);
+                        textLCD1.Display = scrollMsg.Substring(scrollAmount) + scrollMsg.Substring(0, scrollAmount);
                         scrollAmount++;
                     }
 
@@ -557,21 +557,21 @@ namespace DeviceDisplayData
                }
                System.Console.WriteLine("argh2");
 
-               if ((object)streampath != null)  // we are subscribing to something!
+               if (streampath != null)  // we are subscribing to something!
                {
                    System.Console.WriteLine("argh3");
                    content = (ContentObject) SD[@"/streams/" + streampath];
                    DisplayData();
                }
             }
-            catch (System.Collections.Generic.KeyNotFoundException excep)
+            catch (System.Collections.Generic.KeyNotFoundException)
             {
                 try
                 {
                     streampath = (string) SD[@"/data/" + e.Tag];            
                     System.Console.WriteLine(streampath);
                 }
-                catch (Exception excep2)
+                catch (Exception)
                 {
                    System.Console.Out.WriteLine("WHY???");
                 }
