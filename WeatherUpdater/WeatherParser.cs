@@ -17,14 +17,14 @@ namespace WeatherUpdater
 		
 		public ContentObject GetContent()
 		{
-			int max1, max2;
+			int todayHigh, tomorrowHigh;
 
 			RssFeed rssFeed = RssFeed.Read(weatherurl);
 
 			RssChannel rssChannel = rssFeed.Channels[0];
 			
 			RssItem today = rssChannel.Items[0];
-			max1 = Int32.Parse(today.Description.Substring(0,today.Description.IndexOf('C')));
+			todayHigh = Int32.Parse(today.Description.Substring(0,today.Description.IndexOf('C')));
 
 			RssItem tomorrow = rssChannel.Items[3];
 			string high = tomorrow.Description.Substring( tomorrow.Description.IndexOf("High",0) + 5, tomorrow.Description.Length-(tomorrow.Description.IndexOf("High",0) + 7));
@@ -34,10 +34,10 @@ namespace WeatherUpdater
 				if(high.Contains("minus"))
 				{
 					Console.WriteLine("-" + high.Substring(high.IndexOf("minus",0) + 6,2));
-					max2 = Int32.Parse("-" + high.Substring(high.IndexOf("minus",0) + 6,2));
+					tomorrowHigh = Int32.Parse("-" + high.Substring(high.IndexOf("minus",0) + 6,2));
 				}
 				else
-					max2 = Int32.Parse(high);
+					tomorrowHigh = Int32.Parse(high);
 			}
 			catch(Exception)
 			{
@@ -46,28 +46,28 @@ namespace WeatherUpdater
 				if(high.Contains("minus"))
 				{
 					Console.WriteLine("-" + high.Substring(high.IndexOf("minus",0) + 6,high.Length-(high.IndexOf("minus",0) + 6)));
-					max2 = Int32.Parse("-" + high.Substring(high.IndexOf("minus",0) + 6,high.Length-(high.IndexOf("minus",0) + 6)));
+					tomorrowHigh = Int32.Parse("-" + high.Substring(high.IndexOf("minus",0) + 6,high.Length-(high.IndexOf("minus",0) + 6)));
 				}
 				else
-					max2 = Int32.Parse(high);
+					tomorrowHigh = Int32.Parse(high);
 			}
 
 			string day = tomorrow.Description.Substring(0,tomorrow.Description.IndexOf('.'));
 
 			ContentObject co = new ContentObject();
 
-			co.binaryData = max1 > 0;
-			co.onDemandBinaryData = max2 > 0;
+			co.binaryData = todayHigh > 0;
+			co.onDemandBinaryData = tomorrowHigh > 0;
 			co.continuousMax = 40;
 			co.continuousMin = -40;
 			co.onDemandContinuousMax = 40;
 			co.onDemandContinuousMin = -40;
 			      
-			co.continuousValue = max1;
-			co.onDemandContinuousValue = max2;
+			co.continuousValue = todayHigh;
+			co.onDemandContinuousValue = tomorrowHigh;
 			co.dataType = "Weather";
 			co.textData = today.Description;
-			co.onDemandTextData = "Tomorrow: " + day + " H " + max2;
+			co.onDemandTextData = "Tomorrow: " + day + " H " + tomorrowHigh;
 			co.multimediaData = "<h1>Today's Weather</h1>" + co.textData;
 			co.onDemandMultimediaData = "<h1>Tomorrow's Weather</h1>" + tomorrow.Description;
 			co.containsLightBulbMetaData = true;
