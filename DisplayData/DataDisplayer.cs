@@ -765,10 +765,9 @@ namespace DisplayData
 
                 tag = e.Tag;
 
-                string loc;
                 try
                 {
-                    loc = SD["/RFIDS/" + e.Tag].ToString();
+                    string loc = SD["/RFIDS/" + e.Tag].ToString();
                     datapath = SD["/locations/" + loc].ToString();
                 }
                 catch (KeyNotFoundException)
@@ -836,7 +835,7 @@ namespace DisplayData
 
         private void button1_Click(object sender, EventArgs e)
         {
-            if (textBox2.Text.Length > 0 && Int32.TryParse(textBox2.Text.Trim(), out int serial))
+            if (Int32.TryParse(textBox2.Text.Trim(), out int serial))
             {
                 rfid1.FilterSerialNumbers.Add(serial);
             }
